@@ -10,14 +10,16 @@ namespace Rendazo.MeinGeld.DatabaseAccess.DatabaseInterfaces.Example
   /// </summary>
   public static class Program
   {
+    private const string ProviderName = "Microsoft.Data.Sqlite";
+
     public static void Main(string[] args)
     {
       // What an IDatabase implementation does: register its provider, then raise the event.
-      DbProviderFactories.RegisterFactory("Microsoft.Data.Sqlite", SqliteFactory.Instance);
+      DbProviderFactories.RegisterFactory(ProviderName, SqliteFactory.Instance);
       DatabaseUpdateEventHandler handler = OnDatabaseUpdate;
       handler(null, new DatabaseUpdateEventArgs
       {
-        Provider = "Microsoft.Data.Sqlite",
+        Provider = ProviderName,
         ConnectionString = "Data Source=" + args[0],
         Filename = args[0],
         DatabaseVerison = new Version(1, 0)
